@@ -15,13 +15,13 @@ public class MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a : MySerial
   public IInterceptor[] __interceptors;
   public static Type typeTokenCache;
   public static MethodInfo tokenCache1;
-  public override object DynProxyGetTarget()
+  public virtual object DynProxyGetTarget()
   {
     // A class proxy is its own target.
     return this;
   }
 
-  public override IInterceptor[] GetInterceptors()
+  public virtual IInterceptor[] GetInterceptors()
   {
     return __interceptors;
   }
@@ -59,7 +59,7 @@ public class MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a : MySerial
       }
     }
   }
-  public override void GetObjectData(SerializationInfo info, StreamingContext context)
+  public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
   {
     // The true flag makes serialization throw if this type can't be loaded.
     Type handler = System.Type.GetType("Castle.DynamicProxy.Serialization.ProxyObjectReference, Castle.DynamicProxy2, Version=2.0.3.0, Culture=neutral, PublicKeyToken=407dd0808d44fbdc", true, false);

@@ -1,0 +1,9 @@
+using Castle.DynamicProxy;
+
+namespace Castle.Core.Interceptor
+{
+  public interface IInterceptor
+  {
+    void Intercept(AbstractInvocation invocation);
+  }
+}

@@ -1,0 +1,9 @@
+namespace Castle.Core.Interceptor
+{
+  public interface IProxyTargetAccessor
+  {
+    object DynProxyGetTarget();
+
+    IInterceptor[] GetInterceptors();
+  }
+}

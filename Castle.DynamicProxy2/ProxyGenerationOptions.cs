@@ -1,0 +1,9 @@
+using System;
+
+namespace Castle.DynamicProxy
+{
+  [Serializable]
+  public class ProxyGenerationOptions
+  {
+  }
+}
