@@ -66,19 +66,19 @@ public class MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a : MySerial
     // The formatter will rebuild an instance of this handler type rather than of this class, using
     // the values added below.
     info.SetType(handler);
-    info.AddValue("__interceptors", ((object) (__interceptors)));
+    info.AddValue("__interceptors", __interceptors);
     string[] interfaces = new string[0];
-    info.AddValue("__interfaces", ((object) (interfaces)));
+    info.AddValue("__interfaces", interfaces);
     string baseType = "Castle.DynamicProxy.Test.Classes.MySerializableClass, Castle.DynamicProxy2.Tests, Version=1.0.0.0, Culture=neutral, PublicKeyToken=407dd0808d44fbdc";
-    info.AddValue("__baseType", ((object) (baseType)));
+    info.AddValue("__baseType", baseType);
     // This static field is shared by every instance.
-    info.AddValue("__proxyGenerationOptions", ((object) (proxyGenerationOptions)));
+    info.AddValue("__proxyGenerationOptions", proxyGenerationOptions);
     info.AddValue("__delegateToBase", false);
     MemberInfo[] serializableMembers = FormatterServices.GetSerializableMembers(typeof(MySerializableClass));
     // Values come back in the same order as serializableMembers, covering only fields declared
     // serializable on MySerializableClass.
     object[] data = FormatterServices.GetObjectData(this, serializableMembers);
-    info.AddValue("__data", ((object) (data)));
+    info.AddValue("__data", data);
   }
   [Serializable]
   public sealed class Invocationget_Current_1 : AbstractInvocation
