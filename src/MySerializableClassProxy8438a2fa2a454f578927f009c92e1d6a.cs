@@ -84,10 +84,10 @@ public class MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a : MySerial
   public sealed class Invocationget_Current_1 : AbstractInvocation
   {
     public MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a target;
-    public Invocationget_Current_1(MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a mixin, IInterceptor[] interceptors, Type targetType, MethodInfo proxiedMethod, object[] arguments, object proxyObject) : 
-  base(mixin, proxyObject, interceptors, targetType, proxiedMethod, arguments)
+    public Invocationget_Current_1(MySerializableClassProxy8438a2fa2a454f578927f009c92e1d6a target, IInterceptor[] interceptors, Type targetType, MethodInfo proxiedMethod, object[] arguments, object proxyObject) : 
+  base(target, proxyObject, interceptors, targetType, proxiedMethod, arguments)
     {
-      target = mixin;
+      this.target = target;
     }
     public sealed override void InvokeMethodOnTarget()
     {
